@@ -1,0 +1,6 @@
+public enum GameState {
+	Select,
+	Selected,
+	Starded,
+	Ended
+}

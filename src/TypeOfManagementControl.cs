@@ -1,0 +1,5 @@
+public enum TypeOfManagementControl {
+	Touch,
+	Gyroscope,
+	Cardboard
+}
