@@ -6,6 +6,9 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.VR;
+using UnityStandardAssets.Characters.FirstPerson;
+using UnityStandardAssets.CrossPlatformInput;
+using XFrameEffect;
 
 public static class Program {
 	public static void Main () {
@@ -160,6 +163,99 @@ public static class Program {
 	/// The 3D scene "game".
 	/// </summary>
 	static void Ride () {
+		GameObject player = Make ("Player");
+		player.transform.position = new Vector3 (0, 1, 0);
+		TweenPosition flight = player.AddComponent<TweenPosition> ();
+		flight.enabled = false;
+		player.AddComponent<FirstPersonController> ();
+		Spider spider = player.AddComponent<Spider> ();
+		spider.anim = player.AddComponent<Animator> ();
+		GameObject head = Make ("Camera", player);
+		head.transform.localPosition = new Vector3 (0, 0.8f, 0);
+		head.AddComponent<Camera> ();
+		spider.From = Make ("Hand", player).transform;
+		spider.Net = Make<SpiderNet> ("Net", null, false);
+		spider.MaxDistance = 100;
+		spider.NetSound = Clips ("web") [0];
+		spider.Bandit = Clips ("bandit") [0];
+		// As the editor would: the end of the player's flight calls Spider.EndTween.
+		flight.onFinished = spider.EndTween;
+
+		Box ("Building", "Building", new Vector3 (0, 10, 30), new Vector3 (20, 20, 2));
+		Box ("Terrain", "Terrain", new Vector3 (0, -0.5f, 50), new Vector3 (100, 1, 100));
+		Box ("Road", "Road", new Vector3 (0, -0.5f, -50), new Vector3 (100, 1, 100));
+		Box ("Lamp post", "Untagged", new Vector3 (-10, 2, 0), new Vector3 (1, 4, 1));
+		Bandit bandit = Box ("Bandit", "Bandit", new Vector3 (10, 1, 0), new Vector3 (1, 2, 1)).AddComponent<Bandit> ();
+		bandit.Anim = bandit.gameObject.AddComponent<Animator> ();
+		bandit.rend = bandit.gameObject.AddComponent<Renderer> ();
+		bandit.rend.materials = new[] { new Material (), new Material () };
+		bandit.texture = new Texture { name = "Caught bandit" };
+		bandit.texture1 = new Texture { name = "Caught bandit clothes" };
+
+		ManagementControl control = Make<ManagementControl> ("ManagementControl");
+		control.notSupported = Make ("Not supported panel");
+		control.eventSystemTouch = Make ("EventSystem touch");
+		control.touchCanvas = Make ("Touch canvas");
+		control.touchScript = control.touchCanvas.AddComponent<TouchPad> ();
+		control.gyroScript = control.gameObject.AddComponent<GyroController> ();
+		control.gyroscopeInputTrackers = head.AddComponent<CustomInputTracking> ();
+		control.cardboardInputTrackers = head.AddComponent<CustomInputTracking> ();
+		control.XFrame = head.AddComponent<XFrameManager> ();
+		control.eventSystemCardboard = Make ("EventSystem cardboard");
+		control.cardboardCanvas = Make ("Cardboard canvas", null, false);
+		control.cardboardMoveButton = Make ("Cardboard move button", null, false);
+		control.helpRotator = Make<HelpRotation> ("Reticle");
+		control.helpRotator.target = head.transform;
+
+		DD_Select select = Make<DD_Select> ("DD_Select");
+		select.selectContainer = Make ("Select");
+		select.gameContainer = Make ("Game");
+		select.endGameContainer = Make ("End");
+		select.controlContainer = Make ("Controls");
+		select.selectItems = Items ("Cabin preview", 4, select.selectContainer);
+		select.gameOverLabel = Make<TweenAlpha> ("Game over", select.endGameContainer);
+		select.gameOverLabel.enabled = false;
+
+		DD_Game game = Make<DD_Game> ("DD_Game");
+		game.player = player;
+		game.Select = select.selectContainer;
+		game.Game = select.gameContainer;
+		GameObject ride = Make ("Ride", select.gameContainer);
+		game.currentGameItem = Make<Renderer> ("Cabin", ride);
+		game.gameItems = Enumerable.Range (0, 4).Select (i => new Texture { name = "Cabin texture " + i }).ToArray ();
+		game.timeNewPhase = new float[6];
+		game.horizontalTweenPos = ride.AddComponent<TweenPosition> ();
+		game.horizontalTweenPos.to = new Vector3 (40, 0, 0);
+		game.horizontalTweenPos.duration = 20;
+		game.verticalTweenPos = game.currentGameItem.gameObject.AddComponent<TweenPosition> ();
+		game.verticalTweenPos.to = new Vector3 (0, -30, 0);
+		game.verticalTweenPos.duration = 20;
+		game.verticalTweenPos.animationCurve = new AnimationCurve (new Keyframe (0, 0), new Keyframe (0.25f, 0.2f), new Keyframe (0.6f, 0.7f), new Keyframe (1, 1));
+		game.effects1 = Make ("Effects 1", select.gameContainer, false);
+		game.effects2 = Make ("Effects 2", select.gameContainer, false);
+		game.cameraShake = head.AddComponent<CameraShake> ();
+		game.shakePorperties1 = new CameraShake.Properties { strength = 0.3f, duration = 1 };
+		game.shakePorperties2 = new CameraShake.Properties { strength = 0.5f, duration = 1 };
+		AudioClip[] sounds = Clips ("airplane fly", "airplane shake", "panic scream", "panic scream loop", "explosion", "crash");
+		game.airplaneFlySound = sounds [0];
+		game.airplaneShakeSound = sounds [1];
+		game.panicScreamSound = sounds [2];
+		game.panicScreamLoopSound = sounds [3];
+		game.explosionSound = sounds [4];
+		game.crashSound = sounds [5];
+		game.lastPhaseBlackBackground = Make ("Black background", select.gameContainer, false);
+		game.baseReward = 10;
+		game.scoreLabel = Make<UILabel> ("Score", select.endGameContainer);
+		game.timeToStart = 3;
+		Make<AdMob> ("AdMob");
 		Common ("game 1");
+	}
+
+	static GameObject Box (string name, string tag, Vector3 position, Vector3 size) {
+		GameObject go = Make (name);
+		go.tag = tag;
+		go.transform.position = position;
+		go.AddComponent<BoxCollider> ().size = size;
+		return go;
 	}
 }

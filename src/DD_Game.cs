@@ -59,6 +59,8 @@ public class DD_Game : MonoBehaviour {
 	}
 
 	void Start () {
+		GameInitialization ();
+
 		// Time stays frozen until Open sets timeScale to 1, so gameTime and other scaled-time
 		// timers do not advance during selection.
 		Time.timeScale = 0;
@@ -134,6 +136,8 @@ public class DD_Game : MonoBehaviour {
 	}
 
 	public void StartGame () {
+		gameState = GameState.Starded;
+
 		if (ManagementControl.Instance.typeManagementControl == TypeOfManagementControl.Cardboard) {
 			ManagementControl.Instance.cardboardCanvas.SetActive(false);
 			ManagementControl.Instance.cardboardMoveButton.SetActive(true);
