@@ -546,10 +546,8 @@ namespace UnityEngine.VR {
 
 	public static class VRSettings {
 		private static bool on;
-		public static string loadedDeviceName { get; private set; }
 
 		public static void LoadDeviceByName (string deviceName) {
-			loadedDeviceName = deviceName;
 			Console.WriteLine ("VR device loaded: " + deviceName);
 		}
 
