@@ -230,7 +230,7 @@ public static class Program {
 		game.verticalTweenPos = game.currentGameItem.gameObject.AddComponent<TweenPosition> ();
 		game.verticalTweenPos.to = new Vector3 (0, -30, 0);
 		game.verticalTweenPos.duration = 20;
-		game.verticalTweenPos.animationCurve = new AnimationCurve (new Keyframe (0, 0), new Keyframe (0.25f, 0.2f), new Keyframe (0.6f, 0.7f), new Keyframe (1, 1));
+		game.verticalTweenPos.animationCurve = new AnimationCurve (new Keyframe (0), new Keyframe (0.25f), new Keyframe (0.6f), new Keyframe (1));
 		game.effects1 = Make ("Effects 1", select.gameContainer, false);
 		game.effects2 = Make ("Effects 2", select.gameContainer, false);
 		game.cameraShake = head.AddComponent<CameraShake> ();

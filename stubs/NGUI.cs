@@ -6,7 +6,7 @@ public class TweenPosition : MonoBehaviour {
 	public Vector3 from, to;
 	public float tweenFactor;
 	public float duration = 1;
-	public AnimationCurve animationCurve = new AnimationCurve (new Keyframe (0, 0), new Keyframe (1, 1));
+	public AnimationCurve animationCurve;
 	/// <summary>What the scene hooks to the tween's end.</summary>
 	public System.Action onFinished;
 

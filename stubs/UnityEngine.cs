@@ -499,11 +499,10 @@ namespace UnityEngine {
 	}
 
 	public struct Keyframe {
-		public float time, value;
+		public float time;
 
-		public Keyframe (float time, float value) {
+		public Keyframe (float time) {
 			this.time = time;
-			this.value = value;
 		}
 	}
 
