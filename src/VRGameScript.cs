@@ -245,7 +245,10 @@ public class VRGameScript : MonoBehaviour
 
         foreach (GameObject obj in prefabForScreenAnim)
         {
-            obj.SetActive(false);
+            if (obj != null)
+            {
+                obj.SetActive(false);
+            }
         }
     }
 

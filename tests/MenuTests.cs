@@ -85,6 +85,12 @@ public class MenuTests {
 		Assert.Same (game.prefabsForWebShoot [0], game.currentShoot.bulletPrefab);
 		Assert.DoesNotContain (game.prefabForScreenAnim, o => o.activeSelf);
 		Assert.All (game.superButtons, b => Assert.True (b.GetComponent<UIButton> ().isEnabled && b.GetComponent<BoxCollider> ().enabled));
+
+		game.prefabForScreenAnim [1] = null;
+		Type ("VRGameScript.LightingWebShoot", "wait " + game.maxSuperTime, "VRGameScript.DefaultWebShoot");
+		Assert.Equal ("7", game.scorelabel.text);
+		Assert.False (game.prefabForScreenAnim [0].activeSelf);
+		Assert.All (game.superButtons, b => Assert.True (b.GetComponent<UIButton> ().isEnabled));
 	}
 
 	[Fact]
