@@ -55,7 +55,7 @@ public class DD_Game : MonoBehaviour {
 	void Awake () {
 		Instance = this;
 		// Screen sleep is turned off so the display stays on during a ride with no touch input.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	void Start () {

@@ -53,7 +53,7 @@ public class VRGameScript : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
     }
 
