@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityStandardAssets.Characters.FirstPerson;
-using UnityEngine.UI;
 
 public class Spider : MonoBehaviour {
     public static Spider I;
@@ -36,7 +35,7 @@ public class Spider : MonoBehaviour {
         if(fly) {
             // Lerp clamps its factor, so the +0.1 keeps the net a tenth of the path ahead of the
             // player and holds it at the hit point once the tween passes 0.9.
-            Net.transform.position = Vector3.Lerp(from, to, tween.tweenFactor + 0.1f); ;
+            Net.transform.position = Vector3.Lerp(from, to, tween.tweenFactor + 0.1f);
         }
         // Fire only sets a flag; the raycast runs here and the flag is cleared first, so each Fire
         // call casts once.
@@ -71,8 +70,7 @@ public class Spider : MonoBehaviour {
                 else if(hit.transform.tag == "Bandit") {
                     SoundPlayer.Instance.PlaySound(this.Bandit);
                     // Objects tagged Bandit need a Bandit component on the hit collider itself.
-                    Bandit b = hit.collider.GetComponent<Bandit>();
-                    b.Catch();
+                    hit.collider.GetComponent<Bandit>().Catch();
                     RewardedVideoController.Instance.AddCurrency(DD_Game.Instance.baseReward, DD_Game.Instance.gameItemIndex);
                     Net.to = hit.point;
                     Net.Set(true);

@@ -556,5 +556,3 @@ namespace UnityEngine.VR {
 		}
 	}
 }
-
-namespace UnityEngine.UI { }
