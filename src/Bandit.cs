@@ -30,7 +30,7 @@ public class Bandit : MonoBehaviour
     }
     public void EndAnim()
     {
-        Spider.I.EndTween();
+        Spider.Instance.EndTween();
     }
 
 }

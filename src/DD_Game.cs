@@ -73,10 +73,10 @@ public class DD_Game : MonoBehaviour {
 	public void startGame () {
 		Select.SetActive (false);
 		Game.SetActive (true);
-		Open (Init.I.index);
+		Open (Init.Instance.index);
 
 		// The persistent Init object is destroyed once its index has been read.
-		Destroy (Init.I.gameObject);
+		Destroy (Init.Instance.gameObject);
 	}
 
 	void Update () {

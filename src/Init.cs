@@ -1,13 +1,13 @@
 using UnityEngine;
 
 public class Init : MonoBehaviour {
-	public static Init I;
+	public static Init Instance;
 
 	public int index;
 
 	// Use this for initialization
 	void Start () {
-		I = this;
+		Instance = this;
 		DontDestroyOnLoad (this);
 	}
 	

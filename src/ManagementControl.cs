@@ -155,7 +155,7 @@ public class ManagementControl : MonoBehaviour {
 	}
 
 	public void CardBoardFire () {
-		Spider.I.Fire ();
+		Spider.Instance.Fire ();
 	}
 
 	public void CardboardStop () {

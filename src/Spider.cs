@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityStandardAssets.Characters.FirstPerson;
 
 public class Spider : MonoBehaviour {
-    public static Spider I;
+    public static Spider Instance;
     private Camera cam;
     private FirstPersonController FPC;
     private TweenPosition tween;
@@ -17,7 +17,7 @@ public class Spider : MonoBehaviour {
     Vector3 from;
     Vector3 to;
     void Awake() {
-        I = this;
+        Instance = this;
     }
     // Use this for initialization
     void Start() {

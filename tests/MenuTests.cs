@@ -111,7 +111,7 @@ public class MenuTests {
 		}
 		Assert.Equal ("Loading", label);
 		Assert.Contains ("screen turned: LandscapeLeft\nscene loaded: game\n", said);
-		Assert.Equal (3, Init.I.index);
+		Assert.Equal (3, Init.Instance.index);
 
 		said = Type ("LoadLevelOnClickAsync.OnClick", "wait 0.5");
 		Assert.Contains ("screen turned: Portrait\nscene loaded: game 1\n", said);

@@ -17,7 +17,7 @@ public class RideTests {
 		Type ("VRSelectScript.SwitchRight", "VRSelectScript.Load3D", "wait 0.5");
 		control = ManagementControl.Instance;
 		game = DD_Game.Instance;
-		spider = Spider.I;
+		spider = Spider.Instance;
 	}
 
 	string StartTouchRide () {
@@ -70,7 +70,7 @@ public class RideTests {
 	public void TouchRideStartsAtOnceWithTheMenuLevelAndDestroysInit () {
 		StartTouchRide ();
 		Assert.Same (game.gameItems [1], game.currentGameItem.material.mainTexture);
-		Assert.False (Init.I);
+		Assert.False (Init.Instance);
 		Assert.Equal (GameState.Starded, game.gameState);
 		Type ("wait 1");
 		Assert.True (game.gameTime > 0.9f);
