@@ -59,7 +59,7 @@ public class VRGameScript : MonoBehaviour
 
     public float currentRate = 1;
 
-    float multipl = 1;
+    float multiplier = 1;
 
     public UILabel scorelabel;
 
@@ -83,7 +83,7 @@ public class VRGameScript : MonoBehaviour
     {
         WebShoot(0);
         // Adds the current multiplier per tap: 1 normally, 1.25, 1.5 or 2 in a power mode.
-        currentScore += multipl;
+        currentScore += multiplier;
 
 		RewardedVideoController.Instance.AddCurrency(1, -1);
 
@@ -103,7 +103,7 @@ public class VRGameScript : MonoBehaviour
         currentShoot.bulletPrefab = prefabsForWebShoot[1];
         // Restarts the full maxSuperTime for this mode.
         superTimer = 0;
-        multipl = 1.25f;
+        multiplier = 1.25f;
         // Sound and prefab use index 1 to 3, overlays 0 to 2; index 0 is the default shot.
         superSound = itemSound[1];
         SoundPlayer.Instance.PlayLoopSound(superSound, 0.0f,string.Empty);
@@ -125,7 +125,7 @@ public class VRGameScript : MonoBehaviour
         superTimer = 0;
         superSound = itemSound[2];
         SoundPlayer.Instance.PlayLoopSound(superSound, 0.0f, string.Empty);
-        multipl = 1.5f;
+        multiplier = 1.5f;
         EnabledScreen(1);
         isSuper = true;
         isBlocked = true;
@@ -145,7 +145,7 @@ public class VRGameScript : MonoBehaviour
         currentShoot.bulletPrefab = prefabsForWebShoot[3];
         SoundPlayer.Instance.PlayLoopSound(superSound, 0.0f, string.Empty);
         superTimer = 0;
-        multipl = 2.0f;
+        multiplier = 2.0f;
         EnabledScreen(2);
         isSuper = true;
         isBlocked = true;
@@ -224,7 +224,7 @@ public class VRGameScript : MonoBehaviour
 
                 }
                 currentRate = 1;
-                multipl = 1f;
+                multiplier = 1f;
                 
 
           

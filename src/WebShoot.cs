@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class WebShoot : MonoBehaviour
 {
-    public static VRGameScript gs;
+    public static VRGameScript gameScript;
 
     public GameObject bulletPrefab;
 
@@ -14,7 +14,7 @@ public class WebShoot : MonoBehaviour
     public GameObject newBullet;
     void Awake()
     {
-        gs = VRGameScript.Instance;
+        gameScript = VRGameScript.Instance;
     }
     void Start()
     {
