@@ -232,10 +232,6 @@ public class VRGameScript : MonoBehaviour
                 isSuper = false;
             }
         }
-        else
-        {
-
-        }
 
     }
 

@@ -130,16 +130,13 @@ public class VRSelectScript : MonoBehaviour {
         yield return new WaitForSecondsRealtime(0.1f);
 
 
-        AsyncOperation AO;
-
-
-        AO = Application.LoadLevelAsync("game");
+        AsyncOperation async = Application.LoadLevelAsync("game");
 
         // Without a loading screen the load still runs, but it is not awaited.
         if (LoadingScreen.Instance)
         {
             StartCoroutine(LoadingScreen.Instance.LabelUpdate());
-            yield return AO;
+            yield return async;
         }
 
 
