@@ -44,11 +44,11 @@ public class WebShoot : MonoBehaviour
 
     Vector3 GetNewScale()
     {
-        return new Vector3(1, 1, 1);
+        return Vector3.one;
     }
     Vector3 GetNewPosition()
     {
-        return new Vector3(0, 0, 0);
+        return Vector3.zero;
     }
 
 }

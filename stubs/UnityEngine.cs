@@ -302,6 +302,8 @@ namespace UnityEngine {
 		}
 
 		public static Vector3 down { get { return new Vector3 (0, -1, 0); } }
+		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
+		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 
 		public float this [int axis] { get { return axis == 0 ? x : axis == 1 ? y : z; } }
 
