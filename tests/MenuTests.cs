@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// Jobs 1 to 4 of the menu scene "game 1", typed at the start as a player would.
+/// The menu scene "game 1", typed at the start as a player would.
 /// </summary>
 public class MenuTests {
 	public MenuTests () {

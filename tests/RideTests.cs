@@ -5,7 +5,7 @@ using Xunit;
 using static MenuTests;
 
 /// <summary>
-/// Jobs 5 to 10 of the 3D scene "game", reached from the menu with level 1 chosen.
+/// The 3D scene "game", reached from the menu with level 1 chosen.
 /// </summary>
 public class RideTests {
 	ManagementControl control;
